@@ -82,9 +82,9 @@ namespace VersionCheck
         private void WebClientDownloadCompleted(object sender, AsyncCompletedEventArgs args)
         {
             bool isCreated = File.Exists(this._fullPathWhereToSave);
-            // Success needs both a transfer that was not cancelled and the file present on disk.
-            this.isSuccess = !args.Cancelled && isCreated;
-            this.error = this.isSuccess ? (isCreated? string.Empty : "Cannot Create File.") : args.Error.ToString();
+            // Success needs a transfer that was not cancelled, ended without an error and left the file on disk.
+            this.isSuccess = !args.Cancelled && args.Error == null && isCreated;
+            this.error = args.Error != null ? args.Error.ToString() : (isCreated? string.Empty : "Cannot Create File.");
             // isDone is set before the callback runs, so the callback can read the final state.
             this.isDone = true;
             if(this.onDownloadFinish != null)

@@ -1,5 +1,5 @@
 using UnityEngine;
-using ZipCommon;
+using Ionic.Zip;
 
 
 namespace VersionCheck
@@ -19,16 +19,15 @@ namespace VersionCheck
         public static void DeCompress(string source, string extractPath)
         {
             Debug.Log("===DeCompress=====0000000000000000======");
-            // Extraction goes through SharpZip; Ionic.Zip.IonicZip has matching DeCompress and
-            // Compress signatures and also raises progress events.
-            SharpZip.DeCompress(source, extractPath);
+            // Extraction goes through Ionic.Zip.IonicZip, which also raises progress events.
+            IonicZip.DeCompress(source, extractPath);
         }
         /// <summary>
         /// 压缩文件。
         /// </summary>
         public static void Compress(string targetZip, string[] sourcePaths,string rootZipFolder)
         {
-            SharpZip.Compress(targetZip, sourcePaths, rootZipFolder);
+            IonicZip.Compress(targetZip, sourcePaths, rootZipFolder);
         }        
     }
 }

@@ -25,7 +25,7 @@ namespace Ionic.Zip
             // bytes gives 500/1001*100 = 49, and 1000 of 1000 gives 99.
             if (Zipping != null) Zipping((long)(((double)e.BytesTransferred / (e.TotalBytesToTransfer + 1)) * 100));
         }
-        static void zip_ReadProgress(object sender, ReadProgressEventArgs e)
+        static void zip_ExtractProgress(object sender, ExtractProgressEventArgs e)
         {
             // Same formula as zip_SaveProgress.
             if (Unzipping != null) Unzipping((long)(((double)e.BytesTransferred / (e.TotalBytesToTransfer + 1)) * 100));
@@ -70,7 +70,7 @@ namespace Ionic.Zip
                         }
                     }
                     // Attached after the pre-scan, so progress covers only the extraction.
-                    zip.ReadProgress += new EventHandler<ReadProgressEventArgs>(zip_ReadProgress);
+                    zip.ExtractProgress += new EventHandler<ExtractProgressEventArgs>(zip_ExtractProgress);
                     zip.ExtractAll(extractPath);
                 }
             }
@@ -138,7 +138,8 @@ namespace Ionic.Zip
                             {
                                 if (!string.IsNullOrEmpty(entryName))
                                 {
-                                    ZipEntry e = zip.AddFile(sourcePaths[i], entryName);
+                                    // AddFile takes the folder in the archive, so a file gets the folder part of its entry name.
+                                    ZipEntry e = zip.AddFile(sourcePaths[i], Path.GetDirectoryName(entryName));
                                 }
                                 else
                                 {
