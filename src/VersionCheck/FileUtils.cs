@@ -134,8 +134,11 @@ namespace VersionCheck
             webrequest.ContentType = "application/x-www-form-urlencoded";
             Byte[] bytesToPost = encode.GetBytes(strPostdata);  //POST数据按默认编码格式编码
             webrequest.ContentLength = bytesToPost.Length;
-            webrequest.GetRequestStream().Write(bytesToPost, 0, bytesToPost.Length);
-            HttpWebResponse webreponse = (HttpWebResponse)webrequest.GetResponse();
+            using (Stream stream = webrequest.GetRequestStream())
+            {
+                stream.Write(bytesToPost, 0, bytesToPost.Length);
+            }
+            using (HttpWebResponse webreponse = (HttpWebResponse)webrequest.GetResponse())
             using (StreamReader webstream = new StreamReader(webreponse.GetResponseStream(), Encoding.GetEncoding(strEncoding)))
             {
                 return webstream.ReadToEnd();
