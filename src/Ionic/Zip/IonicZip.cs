@@ -97,7 +97,6 @@ namespace Ionic.Zip
                 throw new Exception("The filename must end with .zip");
             }
 
-            string outputPath = targetZip;
             try
             {
                 using (ZipFile zip = new ZipFile())
@@ -127,11 +126,11 @@ namespace Ionic.Zip
                             {
                                 if (!string.IsNullOrEmpty(entryName))
                                 {
-                                    ZipEntry e = zip.AddDirectory(sourcePaths[i], entryName);
+                                    zip.AddDirectory(sourcePaths[i], entryName);
                                 }
                                 else
                                 {
-                                    ZipEntry e = zip.AddDirectory(sourcePaths[i]);
+                                    zip.AddDirectory(sourcePaths[i]);
                                 }
                             }
                             else if (File.Exists(sourcePaths[i]))
@@ -139,18 +138,18 @@ namespace Ionic.Zip
                                 if (!string.IsNullOrEmpty(entryName))
                                 {
                                     // AddFile takes the folder in the archive, so a file gets the folder part of its entry name.
-                                    ZipEntry e = zip.AddFile(sourcePaths[i], Path.GetDirectoryName(entryName));
+                                    zip.AddFile(sourcePaths[i], Path.GetDirectoryName(entryName));
                                 }
                                 else
                                 {
-                                    ZipEntry e = zip.AddFile(sourcePaths[i]);
+                                    zip.AddFile(sourcePaths[i]);
                                 }
                             }
                         }
                     }
                     // The comment records the name of the machine that built the archive.
                     zip.Comment = string.Format("This zip archive was created by the CreateZip example application on machine '{0}'", Dns.GetHostName());
-                    zip.Save(outputPath);
+                    zip.Save(targetZip);
                 }
             }
             catch (Exception e)
